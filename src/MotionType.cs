@@ -1,0 +1,10 @@
+/// <summary>
+/// Kind of grooming stroke being performed.
+/// </summary>
+public enum MotionType
+{
+	CIRCULAR,
+	CUTTING,
+	BRUSHING,
+	BLOWDRYING
+}
