@@ -88,6 +88,8 @@ public class FriendsKickstart : KickStart
 		//Salon Controller Facade
 		Facades<SalonControllerFacade>.Register((SalonControllerFacade)(object)facadeManager.getItem("facades.salonControllerFacade"));
 
+		Facades<FriendsWebServiceFacade>.Register((FriendsWebServiceFacade)(object)facadeManager.getItem("facades.webServiceFacade"));
+
         //Keep main camera alive
         GameObject go = GameObject.Find("Main Camera");
         // The camera found by name is kept across scene loads; if no "Main Camera" object exists,
@@ -146,6 +148,11 @@ public class FriendsKickstart : KickStart
     
 
 	
+    public override void Update() {
+        base.Update();
+        Facades<GameControllerFacade>.Instance.update();
+    }
+
     public override void OnApplicationQuit() {
         base.OnApplicationQuit();
         
