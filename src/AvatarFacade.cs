@@ -11,7 +11,6 @@ public class AvatarFacade : TreeItem {
 
     private List<AvatarItem> avatars = new List<AvatarItem>();
     private int configCount;
-    private int friendIndex;
 
     public override void init() {
         avatars.Clear();
@@ -19,16 +18,6 @@ public class AvatarFacade : TreeItem {
             avatars.Add(new AvatarItem(node));
         }
         configCount = avatars.Count;
-    }
-
-    /// <summary>
-    /// The sequence event nextFriend serves the next friend.
-    /// </summary>
-    public override void receiveEvent(TreeItem eventTreeItem) {
-        base.receiveEvent(eventTreeItem);
-        if (eventTreeItem.getItem("event").Value.String == "nextFriend") {
-            friendIndex++;
-        }
     }
 
     public AvatarItem this[string avatarName] {
@@ -48,16 +37,17 @@ public class AvatarFacade : TreeItem {
     }
 
     /// <summary>
-    /// The friend being served: one of the added avatars other than the player's, in turn; Nina
-    /// when there is none.
+    /// The friend being served: the game controller's CurrentFriendID among the added avatars
+    /// other than the player's; Nina when there is none.
     /// </summary>
     public AvatarItem getFriendAvatar() {
-        string playerName = Facades<GameControllerFacade>.Instance.playerName;
+        GameControllerFacade gameControllerFacade = Facades<GameControllerFacade>.Instance;
+        string playerName = gameControllerFacade.playerName;
         List<AvatarItem> friends = avatars.GetRange(configCount, avatars.Count - configCount).FindAll(a => a.avatarName != playerName);
         if (friends.Count == 0) {
             return this["Nina"];
         }
-        return friends[friendIndex % friends.Count];
+        return friends[gameControllerFacade.CurrentFriendID % friends.Count];
     }
 
     /// <summary>

@@ -90,6 +90,8 @@ public class FriendsKickstart : KickStart
 
 		Facades<FriendsWebServiceFacade>.Register((FriendsWebServiceFacade)(object)facadeManager.getItem("facades.webServiceFacade"));
 
+		new LUFSettings(facadeManager.getItem("config.LUFSettings"), facadeManager.getItem("config.LUFSettings.key").Value.String).apply();
+
         //Keep main camera alive
         GameObject go = GameObject.Find("Main Camera");
         // The camera found by name is kept across scene loads; if no "Main Camera" object exists,

@@ -373,6 +373,7 @@ public class GameControllerFacade : TreeItem {
                 break;
 
             case "startCleaningGame":
+                isGameRunning = true;
                 dispatchEvent("Stable.cleanGameStart");
                 break;
 

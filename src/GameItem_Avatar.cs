@@ -21,6 +21,14 @@ public class GameItem_Avatar : GameItem {
     }
 
     /// <summary>
+    /// A girl shows Nina, the default look, until she is dressed otherwise.
+    /// </summary>
+    public override void init(TreeItem treeItemReference) {
+        base.init(treeItemReference);
+        makeGirlFromAvatar("Nina");
+    }
+
+    /// <summary>
     /// Dresses the girl in a copy of the named avatar of the AvatarFacade.
     /// </summary>
     public void makeGirlFromAvatar(string avatarName) {

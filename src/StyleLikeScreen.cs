@@ -33,7 +33,6 @@ public class StyleLikeScreen : FriendsScreen
 		doDisplayScore = false;
 		
 		setFriendName();
-		showHud();		
 		finalEvent = string.Empty;
 		
 		// In hint mode the timer is shown and no back button; otherwise the back button is shown
@@ -50,6 +49,7 @@ public class StyleLikeScreen : FriendsScreen
 			timerGrp.containingBox = timer_OFFSCREEN;
 			timerIconGrp.containingBox = score_OFFSCREEN;
 		} 
+		showHud();
 	}
 	   
 	public override void receiveEvent( TreeItem eventTreeItem )

@@ -56,6 +56,11 @@ public class LegoAPI {
         friends.Add(entry);
     }
 
+    // Puts the player's common save (<save><avatar .../></save>) on the server (tests use it; the game has no call for it).
+    public void setCommonSave(string xml) {
+        commonSave = xml;
+    }
+
     public void checkLogIn(ReturnFunction onSuccess, ReturnFunction onFail) {
         lastRequest = ELastRequest.CHECK_SIGN_IN;
         answer("checkLogIn", IsSignedIn, onSuccess, onFail);

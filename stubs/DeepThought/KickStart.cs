@@ -21,7 +21,7 @@ namespace DeepThought {
             Facades<GameSceneFacade>.Register((GameSceneFacade)facadeManager.getItem("facades.gameSceneFacade"));
             initFacades(facadeManager.getItem("facades"));
 
-            WebServiceFacade webServiceFacade = findWebServiceFacade(facadeManager);
+            WebServiceFacade webServiceFacade = (WebServiceFacade)facadeManager.getItem("facades.webServiceFacade");
             webServiceFacade.signIn(loadFirstLevel, loadFirstLevel, true);
         }
 
@@ -61,19 +61,6 @@ namespace DeepThought {
                     item.init();
                 }
             }
-        }
-
-        private WebServiceFacade findWebServiceFacade(TreeItem node) {
-            foreach (TreeItem item in node.items) {
-                WebServiceFacade found = item as WebServiceFacade;
-                if (found == null) {
-                    found = findWebServiceFacade(item);
-                }
-                if (found != null) {
-                    return found;
-                }
-            }
-            return null;
         }
     }
 }
