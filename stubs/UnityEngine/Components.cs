@@ -37,10 +37,6 @@ public class Animation : Behaviour {
     public void Blend(string animation) {
         clip = animation;
     }
-
-    public bool IsPlaying(string animation) {
-        return clip == animation;
-    }
 }
 
 public class Renderer : Component {
@@ -132,11 +128,6 @@ public class Texture2D : Texture {
 
     public void SetPixel(int x, int y, Color color) {
         if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
-    }
-
-    public Color GetPixel(int x, int y) {
-        if (x >= 0 && y >= 0 && x < width && y < height) return pixels[y * width + x];
-        return new Color(0, 0, 0, 0);
     }
 
     public void Apply() {

@@ -15,10 +15,6 @@ public static class Input {
     public static bool GetMouseButtonDown(int button) {
         return button == 0 && Runtime.buttonDown;
     }
-
-    public static bool GetMouseButtonUp(int button) {
-        return button == 0 && Runtime.buttonUp;
-    }
 }
 
 public static class Screen {
@@ -30,7 +26,6 @@ public static class Time {
     public static float deltaTime { get { return 1f / 30f; } }
     public static float time { get { return Runtime.time; } }
     public static float realtimeSinceStartup { get { return Runtime.time; } }
-    public static int frameCount { get { return Runtime.frameCount; } }
 }
 
 }

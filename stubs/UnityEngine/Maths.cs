@@ -61,10 +61,6 @@ public struct Vector3 {
         return a + (b - a) * t;
     }
 
-    public static float Distance(Vector3 a, Vector3 b) {
-        return (a - b).magnitude;
-    }
-
     public static float Dot(Vector3 a, Vector3 b) {
         return a.x * b.x + a.y * b.y + a.z * b.z;
     }
@@ -246,8 +242,6 @@ public static class Mathf {
     public static float Max(float a, float b) { return a > b ? a : b; }
     public static int Max(int a, int b) { return a > b ? a : b; }
     public static float Floor(float f) { return (float)Math.Floor(f); }
-    public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-    public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 
     public static float Clamp(float value, float min, float max) {
         return value < min ? min : value > max ? max : value;

@@ -13,13 +13,12 @@ public static class Runtime {
     internal static int buildingTemplate;
     internal static float time;
     internal static float mouseX, mouseTop;
-    internal static bool buttonHeld, buttonDown, buttonUp, pendingDown, pendingUp;
+    internal static bool buttonHeld, buttonDown, pendingDown;
     static Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
 
     public static string resourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
     public static string over;
     public static List<GUI.Record> drawn = new List<GUI.Record>();
-    public static int frameCount { get; private set; }
 
     public static void Reset() {
         foreach (GameObject root in Roots()) Object.Destroy(root);
@@ -29,9 +28,8 @@ public static class Runtime {
         suspendAwake = 0;
         buildingTemplate = 0;
         time = 0;
-        frameCount = 0;
         mouseX = mouseTop = 0;
-        buttonHeld = buttonDown = buttonUp = pendingDown = pendingUp = false;
+        buttonHeld = buttonDown = pendingDown = false;
         over = null;
         Random.rng = new System.Random(Random.Seed);
         drawn = new List<GUI.Record>();
@@ -57,7 +55,6 @@ public static class Runtime {
 
     public static void SetButton(bool down) {
         if (down && !buttonHeld) pendingDown = true;
-        if (!down && buttonHeld) pendingUp = true;
         buttonHeld = down;
     }
 
@@ -66,11 +63,9 @@ public static class Runtime {
     }
 
     public static void Frame() {
-        frameCount++;
         time += Time.deltaTime;
         buttonDown = pendingDown;
-        buttonUp = pendingUp;
-        pendingDown = pendingUp = false;
+        pendingDown = false;
         List<MonoBehaviour> all = Behaviours(false);
         foreach (MonoBehaviour b in all) {
             if (!Runnable(b) || b.started) continue;
@@ -82,9 +77,6 @@ public static class Runtime {
             if (Runnable(b) && b.started) Send(b, "Update");
         }
         foreach (MonoBehaviour b in all) {
-            if (Runnable(b) && b.started) Send(b, "LateUpdate");
-        }
-        foreach (MonoBehaviour b in all) {
             if (Runnable(b) && b.started && b.gameObject.GetComponent<Camera>() != null) Send(b, "OnPreRender");
         }
         GUI.records = new List<GUI.Record>();
@@ -92,7 +84,7 @@ public static class Runtime {
             if (Runnable(b) && b.started) Send(b, "OnGUI");
         }
         drawn = GUI.records;
-        buttonDown = buttonUp = false;
+        buttonDown = false;
     }
 
     public static void Quit() {

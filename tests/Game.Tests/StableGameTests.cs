@@ -16,6 +16,8 @@ public class StableGameTests {
         Assert.True(g.Controller.hasUserSelectedHorse);
         // The middle of six horses: the fourth colour of the body palette.
         Assert.Equal(3, g.Controller.HorseData.bodyColourID);
+        Material body = g.Item<GameItem>("HorseRigged1").GetComponentsInChildren<Renderer>(true).First(r => r.name == "root").materials[0];
+        Assert.Equal(g.Controller.horseBodyPalette.getColor(3), body.GetColor("_ClothingColor"));
         Assert.False(g.Shown("CarouselScreen"));
         g.Press("DUG_btnSubmit");
         g.RunUntil(() => g.Shown("InGameScreen"));
