@@ -88,8 +88,10 @@ public class FriendsKickstart : KickStart
 		//Salon Controller Facade
 		Facades<SalonControllerFacade>.Register((SalonControllerFacade)(object)facadeManager.getItem("facades.salonControllerFacade"));
 
+		//Web Service Facade
 		Facades<FriendsWebServiceFacade>.Register((FriendsWebServiceFacade)(object)facadeManager.getItem("facades.webServiceFacade"));
 
+		//State service settings
 		new LUFSettings(facadeManager.getItem("config.LUFSettings"), facadeManager.getItem("config.LUFSettings.key").Value.String).apply();
 
         //Keep main camera alive

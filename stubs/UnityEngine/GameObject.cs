@@ -10,7 +10,6 @@ public class GameObject : Object {
     internal bool activeSelf_ = true;
     internal bool template;
     internal bool keep;
-    internal Component copiedComponent;
     private Transform _transform;
 
     public string tag = "Untagged";

@@ -53,21 +53,13 @@ public class Object {
         return base.GetHashCode();
     }
 
+    // Copies a game object with its children and components (the scripts instantiate only those).
     public static Object Instantiate(Object original) {
         if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-        if (original is GameObject) return Clone((GameObject)original);
-        if (original is Component) {
-            Component c = (Component)original;
-            GameObject copy = Clone(c.gameObject, c);
-            return copy.copiedComponent;
-        }
-        Object o = (Object)original.MemberwiseClone();
-        o.name = original.name + "(Clone)";
-        if (o is Material) ((Material)o).CopyPropertiesFromMaterial((Material)original);
-        return o;
+        return Clone((GameObject)original);
     }
 
-    static GameObject Clone(GameObject original, Component wanted = null) {
+    static GameObject Clone(GameObject original) {
         Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
         List<Component[]> pairs = new List<Component[]>();
         Runtime.suspendAwake++;
@@ -78,7 +70,6 @@ public class Object {
             copy.name = original.name + "(Clone)";
             copy.transform.position = original.transform.position;
             copy.transform.rotation = original.transform.rotation;
-            if (wanted != null) copy.copiedComponent = (Component)map[wanted];
         } finally {
             Runtime.suspendAwake--;
         }
