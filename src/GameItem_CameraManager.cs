@@ -24,10 +24,8 @@ public class GameItem_CameraManager : GameItem {
     /// </summary>
     public void RefreshCameraList() {
         cameras.Clear();
-        foreach (GameObject root in Runtime.Roots()) {
-            foreach (Camera cam in root.GetComponentsInChildren<Camera>(true)) {
-                cameras[cam.gameObject.name] = cam;
-            }
+        foreach (Camera cam in FindObjectsOfType(typeof(Camera))) {
+            cameras[cam.gameObject.name] = cam;
         }
     }
 

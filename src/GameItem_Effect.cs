@@ -14,7 +14,9 @@ public class GameItem_Effect : GameItem {
         gameObject.active = false;
     }
 
+    // An effect told to emit is running: a hidden one comes back.
     public void setEmitionRate(float rate) {
+        show();
         foreach (ParticleSystem particles in GetComponentsInChildren<ParticleSystem>(true)) {
             particles.emissionRate = rate;
         }

@@ -26,7 +26,6 @@ namespace DeepThought {
 
         public void loadLevel(string name) {
             Application.LoadLevel(name);
-            sceneLoaded();
         }
 
         public virtual void sceneLoaded() {

@@ -44,6 +44,11 @@ namespace DeepThought {
             }
         }
 
+        // The engine tells of a finished level load: the game scene facade takes the level's items.
+        public virtual void OnLevelWasLoaded(int level) {
+            Facades<GameSceneFacade>.Instance.sceneLoaded();
+        }
+
         public virtual void OnApplicationQuit() {
         }
 

@@ -22,12 +22,9 @@ public static class Application {
         Console.WriteLine("[ExternalEval] " + script);
     }
 
+    // As in the engine, the level is loaded at the end of the frame (before the next one).
     public static void LoadLevel(string name) {
-        foreach (GameObject root in Runtime.Roots()) {
-            if (!root.keep) Object.Destroy(root);
-        }
-        loadedLevelName = name;
-        Runtime.BuildLevel(name);
+        Runtime.pendingLevel = name;
     }
 }
 

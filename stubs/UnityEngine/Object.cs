@@ -112,6 +112,17 @@ public class Object {
         to.OnCopied();
     }
 
+    // The live components of this type on active objects.
+    public static Object[] FindObjectsOfType(Type type) {
+        List<Object> found = new List<Object>();
+        foreach (GameObject root in Runtime.Roots()) {
+            foreach (Component c in root.GetComponentsInChildren<Component>()) {
+                if (type.IsInstanceOfType(c)) found.Add(c);
+            }
+        }
+        return found.ToArray();
+    }
+
     public static void Destroy(Object obj) {
         if (IsNull(obj)) return;
         if (obj is GameObject) {

@@ -12,6 +12,8 @@ public static class Runtime {
     internal static int suspendAwake;
     internal static int buildingTemplate;
     internal static float time;
+    internal static string pendingLevel;
+    static List<string> levels = new List<string>();
     internal static float mouseX, mouseTop;
     internal static bool buttonHeld, buttonDown, pendingDown;
     static Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
@@ -38,6 +40,7 @@ public static class Runtime {
         GUI.skin = null;
         RenderTexture.active = null;
         Application.loadedLevelName = null;
+        pendingLevel = null;
     }
 
     public static List<GameObject> Roots() {
@@ -66,6 +69,7 @@ public static class Runtime {
         time += Time.deltaTime;
         buttonDown = pendingDown;
         pendingDown = false;
+        if (pendingLevel != null) LoadLevel();
         List<MonoBehaviour> all = Behaviours(false);
         foreach (MonoBehaviour b in all) {
             if (!Runnable(b) || b.started) continue;
@@ -112,7 +116,24 @@ public static class Runtime {
         return null;
     }
 
-    internal static void BuildLevel(string name) {
+    // Replaces every root not kept with the pending level; the behaviours hear of it after a first level.
+    static void LoadLevel() {
+        string name = pendingLevel;
+        pendingLevel = null;
+        foreach (GameObject root in Roots()) {
+            if (!root.keep) Object.Destroy(root);
+        }
+        bool first = Application.loadedLevelName == null;
+        Application.loadedLevelName = name;
+        BuildLevel(name);
+        if (!levels.Contains(name)) levels.Add(name);
+        if (first) return;
+        foreach (MonoBehaviour b in Behaviours(false)) {
+            if (Runnable(b)) Send(b, "OnLevelWasLoaded", levels.IndexOf(name));
+        }
+    }
+
+    static void BuildLevel(string name) {
         string file = Path.Combine(resourcesPath, "Scenes", name + ".xml");
         if (!File.Exists(file)) {
             Debug.LogError("Level '" + name + "' couldn't be loaded: " + file + " not found");
@@ -145,19 +166,19 @@ public static class Runtime {
         Send(b, "Awake");
     }
 
-    static void Send(MonoBehaviour b, string message) {
+    static void Send(MonoBehaviour b, string message, params object[] args) {
         Type type = b.GetType();
         Tuple<Type, string> key = Tuple.Create(type, message);
         MethodInfo m;
         if (!methods.TryGetValue(key, out m)) {
             for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
-                m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.GetTypeArray(args), null);
             }
             methods[key] = m;
         }
         if (m == null) return;
         try {
-            m.Invoke(b, null);
+            m.Invoke(b, args);
         } catch (TargetInvocationException ex) {
             Debug.LogError(ex.InnerException);
         }

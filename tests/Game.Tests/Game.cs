@@ -50,6 +50,7 @@ public sealed class Game : IDisposable {
         Runtime.Reset();
         FriendsScreen.SKIN_PATH = "Skins/StableSkin";
         Application.LoadLevel("Loader");
+        Runtime.Frame();
         if (toMenu) {
             RunUntil(() => Shown("MainMenu") && Fired("Stable.showMainMenu"));
             Frames(20);

@@ -188,10 +188,11 @@ public class ScreensTests {
         Transform mill = g.Item<GameItem>("Windmill").transform;
         Transform vane = GameObject.Find("WeatherVane").transform;
         float millZ = mill.eulerAngles.z;
+        float vaneY = vane.eulerAngles.y;
         g.Send("cleanFork", "targetAngle", "angle", "90");
         g.Frames(30);
         Assert.Equal(millZ + 60f, mill.eulerAngles.z, 2);
-        Assert.Equal(Mathf.Repeat(90f * Time.time, 360f), vane.eulerAngles.y, 1);
+        Assert.Equal(Mathf.Repeat(vaneY + 90f, 360f), vane.eulerAngles.y, 1);
         g.Frames(60);
         Assert.Equal(90f, g.Item<GameItem>("cleanFork").transform.eulerAngles.y, 1);
         g.Press("DUG_btnPlay");

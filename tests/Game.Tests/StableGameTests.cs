@@ -58,20 +58,28 @@ public class StableGameTests {
     [Fact]
     public void CleanGamePicksToolScrubsAndFillsTheCleanBar() {
         using Game g = Game.InStable();
-        g.Press("STB_btnClean");
-        g.RunUntil(() => g.Controller.isSafeToClick && g.Controller.miniGameMode == "clean");
-        g.Pick("cleanBrush");
-        Assert.True(g.Fired("Stable.click_option_cleanBrush"));
-        g.RunUntil(() => g.Shown("MiniGameScreen"));
-        Assert.Equal("brush", g.Controller.miniGameMode);
-        g.Frames(30);
-        for (int i = 0; i < 40 && g.Shown("MiniGameScreen"); i++) {
-            Runtime.SetMouse(400, i % 2 == 0 ? 100 : 500);
-            g.Frames(1);
+        GameItem_Effect dust = g.Item<GameItem_Effect>("BrushDust");
+        // The dust runs while the player scrubs, in each clean game.
+        for (int game = 1; game <= 2; game++) {
+            g.Press("STB_btnClean");
+            g.RunUntil(() => g.Controller.isSafeToClick && g.Controller.miniGameMode == "clean");
+            g.Pick("cleanBrush");
+            Assert.True(g.Fired("Stable.click_option_cleanBrush"));
+            g.RunUntil(() => g.Shown("MiniGameScreen"));
+            Assert.Equal("brush", g.Controller.miniGameMode);
+            g.Frames(30);
+            float emission = 0;
+            for (int i = 0; i < 40 && g.Shown("MiniGameScreen"); i++) {
+                Runtime.SetMouse(400, i % 2 == 0 ? 100 : 500);
+                g.Frames(1);
+                if (dust.gameObject.activeSelf) emission = Mathf.Max(emission, dust.GetComponent<ParticleSystem>().emissionRate);
+            }
+            Assert.True(emission > 0);
+            g.RunUntil(() => g.Shown("InGameScreen"));
+            Assert.False(dust.gameObject.activeSelf);
+            Assert.True(g.Fired("Stable.cleanGameComplete"));
+            Assert.Equal(game, g.Controller.gotchiStatus[0]);
         }
-        g.RunUntil(() => g.Shown("InGameScreen"));
-        Assert.True(g.Fired("Stable.cleanGameComplete"));
-        Assert.Equal(1, g.Controller.gotchiStatus[0]);
         Assert.False(g.Help.needsHelp(HelpFacade.MINIGAME_BRUSH));
         Assert.False(g.Shown("MiniGameScreen"));
     }

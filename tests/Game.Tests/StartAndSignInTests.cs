@@ -11,7 +11,13 @@ public class StartAndSignInTests {
     [Fact]
     public void StartShowsSplashThenMainMenu() {
         using Game g = Game.Start(toMenu: false);
+        // The Loader level lives one frame: the logo is drawn before Stable replaces it.
+        Assert.Equal("Loader", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("GameLoader"));
+        Assert.NotNull(g.Drawn("DUG_logo"));
+        Assert.False(g.Fired("Stable.sceneLoaded"));
         g.Frames(2);
+        Assert.Null(GameObject.Find("GameLoader"));
         Assert.True(g.Fired("Stable.sceneLoaded"));
         Assert.True(g.Fired("Stable.scene_loadedFirstTime"));
         Assert.True(g.Shown("SplashScreen"));
