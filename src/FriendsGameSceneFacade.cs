@@ -214,6 +214,7 @@ public class FriendsGameSceneFacade:GameSceneFacade {
 		Facades<PlayerDataFacade>.Instance.Score = LegoAPI.Instance.currentBalance;
 		if(FriendsKickstart.DO_DEBUG)	Debug.Log("GOT BALANCE!! - " + Facades<PlayerDataFacade>.Instance.Score);
 		isLoadFinished = true;
+		loadFriendshipList();
 	}
 	private void onBalanceFail(){
 		if(FriendsKickstart.DO_DEBUG)	Debug.Log("++  getBalance - FAIL");

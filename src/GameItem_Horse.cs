@@ -86,7 +86,7 @@ public class GameItem_Horse : GameItem
 		SaddleColourID = _horseData.saddleColourID;
 		
 		BlanketID = _horseData.blanketID;
-		BlanketColourID = _horseData.bodyColourID;
+		BlanketColourID = _horseData.blanketColourID;
 		
 		AccessoryName = _horseData.accessoryName;
 	}
@@ -313,8 +313,7 @@ public class GameItem_Horse : GameItem
 			HorseData.blanketColourID = value;
 			
 			
-			// The blanket is tinted from the body palette, not a blanket palette.
-			Blanket.renderer.materials[0].SetColor("_ClothingColor", gameControllerFacade.horseBodyPalette.getColor(value));
+			Blanket.renderer.materials[0].SetColor("_ClothingColor", gameControllerFacade.horseBlanketPalette.getColor(value));
 		}
 	}
 	

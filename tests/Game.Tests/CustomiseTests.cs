@@ -33,6 +33,18 @@ public class CustomiseTests {
     }
 
     [Fact]
+    public void SaddleChoiceTintsTheStableHorsesBlanketFromTheBlanketPalette() {
+        using Game g = ToCarousel("STB_btnSaddle");
+        g.Press("DUG_btnMoveRight");
+        g.Press("DUG_btnSubmit");
+        g.RunUntil(() => g.Shown("FreeStyleScreen"));
+        int colour = g.Controller.HorseData.blanketColourID;
+        Assert.NotEqual(g.Controller.HorseData.bodyColourID, colour);
+        Material blanket = g.Item<GameItem>("HorseRigged1").GetComponentsInChildren<Renderer>(true).First(r => r.name.Contains("Blanket")).materials[0];
+        Assert.Equal(g.Controller.horseBlanketPalette.getColor(colour), blanket.GetColor("_ClothingColor"));
+    }
+
+    [Fact]
     public void SaveStoresAPurchasedUnlockAndTheChosenHair() {
         using Game g = ToCarousel("STB_btnHair", 5);
         g.Press("DUG_btnPurchase");

@@ -14,9 +14,12 @@ public sealed class Game : IDisposable {
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
 
-    // signedIn, balance and save stand for what the server already holds for the player.
-    public static Game Start(bool signedIn = false, int balance = 0, string save = null, bool toMenu = true) {
+    // signedIn, balance, save and friends stand for what the server already holds for the player.
+    public static Game Start(bool signedIn = false, int balance = 0, string save = null, bool toMenu = true, params string[] friends) {
         LegoAPI.Reset();
+        foreach (string friend in friends) {
+            LegoAPI.Instance.addFriend(friend);
+        }
         if (signedIn) {
             LegoAPI.Instance.checkLogIn(null, null, 1);
             LegoAPI.Instance.DepositCurrency(balance, null, null);

@@ -66,6 +66,7 @@ public class RulesTests {
         Assert.Equal(1, g.Controller.playerCurrencyEarned);
         Assert.False(g.Controller.isGameRunning);
         g.RunUntil(() => g.Shown("InGameScreen"), 60);
+        Assert.Equal(1, Facades<PlayerDataFacade>.Instance.Score);
         Assert.Equal(0, g.Controller.gotchiStatus[1]);
         Assert.False(g.Fired("Stable.foodFinished"));
     }

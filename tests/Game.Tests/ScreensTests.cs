@@ -143,12 +143,10 @@ public class ScreensTests {
 
     [Fact]
     public void FriendsAvatarsComeFromTheServicesList() {
-        using Game g = Game.Start(signedIn: true);
-        LegoAPI.Instance.addFriend("&lt;friend id=&quot;Zoe&quot;&gt;&lt;save&gt;&lt;avatar name=&quot;Zoe&quot;&gt;"
-            + "&lt;part id=&quot;0&quot; mesh=&quot;H_Bob&quot;/&gt;&lt;/avatar&gt;&lt;/save&gt;&lt;/friend&gt;");
-        LegoAPI.Instance.addFriend("<friend id=\"Amy\"/>");
-        LegoAPI.Instance.addFriend("<friend>");
-        g.Gsf.loadFriendshipList();
+        // The signed-in load chain fetches the server's friends once the balance is back.
+        using Game g = Game.Start(true, 0, null, true, "&lt;friend id=&quot;Zoe&quot;&gt;&lt;save&gt;&lt;avatar name=&quot;Zoe&quot;&gt;"
+            + "&lt;part id=&quot;0&quot; mesh=&quot;H_Bob&quot;/&gt;&lt;/avatar&gt;&lt;/save&gt;&lt;/friend&gt;", "<friend id=\"Amy\"/>", "<friend>");
+        Assert.Contains("Friend Avatar added - Zoe - True", g.Log);
         AvatarFacade avatars = Facades<AvatarFacade>.Instance;
         Assert.Equal("H_Bob", avatars["Zoe"].Hair.MeshName);
         Assert.Equal("H_Ponytail", avatars["Amy"].Hair.MeshName);
