@@ -139,12 +139,11 @@ public class FriendsScreen : ScreenSuperclass {
     }
 
     // Slides on the parts whose flag is set and the others off, then calls onComplete once.
+    // The score group also carries the screens' headers and counters, so it comes on with the
+    // HUD; doDisplayScore shows the score in it.
     protected void showHud(DisplayObject.ReturnFunction onComplete = null) {
-        if (doDisplayScore) {
-            showScore();
-        } else {
-            hideScore();
-        }
+        showScore();
+        scoreText.setVisiblity(doDisplayScore);
         if (doDisplayTimer) {
             showTimer();
         } else {
@@ -172,6 +171,7 @@ public class FriendsScreen : ScreenSuperclass {
     }
 
     protected void showScore() {
+        scoreText.setVisiblity(true);
         scoreGrp.move(score_ONSCREEN, tweenSpeed);
     }
 

@@ -114,6 +114,8 @@ public class GameControllerFacade : TreeItem {
         }
 
         //hair        
+        defaultHair = new ApparelItem(FacadeManager.Instance.getItem("facades.gameData.avatarDataFacade.Nina.hair"));
+        defaultLipColour = ColorPaletteFacade.parseColor(FacadeManager.Instance.getItem("facades.gameData.avatarDataFacade.Nina.lips").Value.String);
         hairPalette = (ColorPaletteFacade)getItem("hairPalette");
         hairPalette.init();
 

@@ -21,11 +21,14 @@ public class GameItem_Avatar : GameItem {
     }
 
     /// <summary>
-    /// A girl shows Nina, the default look, until she is dressed otherwise.
+    /// A girl shows Nina, the default look, with no hair accessory and no riding hat, until she is
+    /// dressed otherwise.
     /// </summary>
     public override void init(TreeItem treeItemReference) {
         base.init(treeItemReference);
         makeGirlFromAvatar("Nina");
+        setHairAccessory(string.Empty);
+        setActive(RIDING_HAT, false);
     }
 
     /// <summary>

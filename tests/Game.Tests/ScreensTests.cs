@@ -74,6 +74,9 @@ public class ScreensTests {
         Assert.True(g.Shown("StyleLikeScreen"));
         g.RunUntil(() => !g.Shown("MainMenu"));
         Assert.Equal("Nina", g.Drawn("DUG_headerBar").text);
+        g.Frames(30);
+        Assert.Equal(new Rect(213.5f, 10, 373, 48), g.Drawn("DUG_headerBar").rect);
+        Assert.Null(g.Drawn("DUG_score"));
         g.Press("DUG_btnSubmit");
         g.RunUntil(() => g.Shown("MainMenu"));
         Assert.True(g.Fired("Salon.hideHint"));
@@ -105,6 +108,10 @@ public class ScreensTests {
     [Fact]
     public void SalonEventsDressTheWorkerWashTheHairAndSwitchTheLight() {
         using Game g = Game.Start();
+        foreach (string girl in new[] { "Avatar_Worker", "Avatar_Sitting", "Avatar_Customer" }) {
+            Assert.False(g.Child(girl, "RidingHat").activeSelf, girl);
+            Assert.False(g.Child(girl, "A_Bow").activeSelf, girl);
+        }
         g.Event("Salon.setupSalon");
         Assert.True(g.Child("Avatar_Worker", "H_Ponytail").activeSelf);
         Assert.False(g.Child("Avatar_Worker", "H_Bob").activeSelf);
@@ -117,8 +124,20 @@ public class ScreensTests {
         g.Event("Stable.cheatView");
         g.Frames(30);
         Assert.True(g.Child("Avatar_Customer", "A_Aliceband").activeSelf);
-        g.Event("Salon.resetCustomer");
-        Assert.False(g.Child("Avatar_Customer", "A_Aliceband").activeSelf);
+        g.Click(710, 330);
+        Assert.True(g.Child("Avatar_Customer", "H_Bob").activeSelf);
+        // Each reset leaves the customer in the default look, and the next visit sets up again.
+        for (int visit = 0; visit < 2; visit++) {
+            g.Event("Salon.resetCustomer");
+            Assert.False(g.Child("Avatar_Customer", "A_Aliceband").activeSelf);
+            foreach (string girl in new[] { "Avatar_Customer", "Avatar_Sitting" }) {
+                Assert.True(g.Child(girl, "H_Ponytail").activeSelf, girl);
+                Assert.Equal(1, g.Item<GameItem>(girl).GetComponentsInChildren<Transform>().Count(t => t.name.StartsWith("H_")));
+            }
+            Assert.Equal(new Color(0.85f, 0.35f, 0.45f), g.Item<GameItem_Avatar>("Avatar_Customer").avatar.lipColor);
+            g.Event("Salon.setupSalon");
+            Assert.True(g.Child("Avatar_Sitting", "H_Washing").activeSelf);
+        }
     }
 
     [Fact]
