@@ -1,6 +1,8 @@
-// Stand-in for the web service client and its server: sign-in, saves, balance and friends, kept in memory for the run.
+// Stand-in for the web service client and its server: sign-in, saves, balance and friends, kept in one plain file between runs
+// (LEGOAPI_SERVER_FILE, else legoapi-server.xml in the working directory).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Xml;
 
 public class LegoAPI {
@@ -12,12 +14,14 @@ public class LegoAPI {
         get {
             if (instance == null) {
                 instance = new LegoAPI();
+                instance.file = Environment.GetEnvironmentVariable("LEGOAPI_SERVER_FILE") ?? "legoapi-server.xml";
+                instance.read();
             }
             return instance;
         }
     }
 
-    // Tests call this to start again from a fresh server: not signed in, no saves, balance 0, no friends.
+    // Tests call this to start again from a fresh server: not signed in, no saves, balance 0, no friends, no file.
     public static void Reset() {
         instance = new LegoAPI();
     }
@@ -29,6 +33,7 @@ public class LegoAPI {
     string stableSave = "";
     int balance = 0;
     List<string> friends = new List<string>();
+    string file;
 
     // What the last answered request handed back.
     public string xmlStringLoaded { get; private set; } = "";
@@ -54,11 +59,13 @@ public class LegoAPI {
     // Puts a friend entry on the server's list (tests use it; the game has no call for it).
     public void addFriend(string entry) {
         friends.Add(entry);
+        write();
     }
 
     // Puts the player's common save (<save><avatar .../></save>) on the server (tests use it; the game has no call for it).
     public void setCommonSave(string xml) {
         commonSave = xml;
+        write();
     }
 
     public void checkLogIn(ReturnFunction onSuccess, ReturnFunction onFail) {
@@ -71,6 +78,7 @@ public class LegoAPI {
         lastRequest = ELastRequest.CHECK_SIGN_IN;
         if (signInCode != 0) {
             signedIn = ESignedIn.SIGNED_IN;
+            write();
         }
         answer("checkLogIn code " + signInCode, signInCode != 0, onSuccess, onFail);
     }
@@ -80,6 +88,7 @@ public class LegoAPI {
         bool ok = IsSignedIn && save != null;
         if (ok) {
             stableSave = save.OuterXml;
+            write();
         }
         answer("SaveStableGame", ok, onSuccess, onFail);
     }
@@ -112,6 +121,7 @@ public class LegoAPI {
         lastRequest = ELastRequest.DEPOSIT;
         if (IsSignedIn) {
             balance += amount;
+            write();
         }
         answer("DepositCurrency " + amount, IsSignedIn, onSuccess, onFail);
     }
@@ -120,6 +130,7 @@ public class LegoAPI {
         lastRequest = ELastRequest.WITHDRAW;
         if (IsSignedIn) {
             balance -= amount;
+            write();
         }
         answer("WithdrawCurrency " + amount, IsSignedIn, onSuccess, onFail);
     }
@@ -130,6 +141,39 @@ public class LegoAPI {
             friendsList = friends.ToArray();
         }
         answer("GetFriendshipList " + friends.Count, IsSignedIn, onSuccess, onFail);
+    }
+
+    // <server signedIn="true" balance="12"><common>...</common><stable>...</stable><friend>entry</friend>...</server>, saves and entries escaped.
+    void read() {
+        if (!File.Exists(file)) {
+            return;
+        }
+        XmlDocument doc = new XmlDocument();
+        doc.Load(file);
+        XmlElement server = doc.DocumentElement;
+        signedIn = server.GetAttribute("signedIn") == "true" ? ESignedIn.SIGNED_IN : ESignedIn.NOT_SIGNED_IN;
+        balance = int.Parse(server.GetAttribute("balance"));
+        commonSave = server["common"].InnerText;
+        stableSave = server["stable"].InnerText;
+        foreach (XmlElement friend in server.GetElementsByTagName("friend")) {
+            friends.Add(friend.InnerText);
+        }
+    }
+
+    void write() {
+        if (file == null) {
+            return;
+        }
+        using (XmlWriter w = XmlWriter.Create(file, new XmlWriterSettings { Indent = true, OmitXmlDeclaration = true })) {
+            w.WriteStartElement("server");
+            w.WriteAttributeString("signedIn", IsSignedIn ? "true" : "false");
+            w.WriteAttributeString("balance", balance.ToString());
+            w.WriteElementString("common", commonSave);
+            w.WriteElementString("stable", stableSave);
+            foreach (string friend in friends) {
+                w.WriteElementString("friend", friend);
+            }
+        }
     }
 
     // The request is done before its callback runs, so a callback may send the next one.
