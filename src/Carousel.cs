@@ -90,8 +90,8 @@ public class Carousel : MonoBehaviour{
             newSlots[i].transform.position += newSlots[i].transform.forward*radius;
 
             //when we are copying, make sure we move the objects across
-            if (slots != null && i < slots.Length && slots[i].transform.childCount > 0) {
-                for (int j = 0; j < slots[i].transform.childCount; j++) {
+            if (slots != null && i < slots.Length) {
+                for (int j = slots[i].transform.childCount - 1; j >= 0; j--) {
                     GameObject child = slots[i].transform.GetChild(j).gameObject;
                     Vector3 vec2 = child.transform.localEulerAngles;
                     child.transform.parent = newSlots[i].transform;
@@ -101,6 +101,8 @@ public class Carousel : MonoBehaviour{
                 Destroy(slots[i]);
             }
         }
+        for (int i = newNumberOfSlots; slots != null && i < slots.Length; i++)
+            Destroy(slots[i]);
         slots = newSlots;
 
         numberOfSlots = newNumberOfSlots;
@@ -138,14 +140,14 @@ public class Carousel : MonoBehaviour{
     }
 
     public void placeObjectAt(GameObject objectToPlace, int slotIdx) {
-        slotIdx = Mathf.Max(0, Mathf.Min(slotIdx, actualNumberOfSlots));
+        slotIdx = Mathf.Max(0, Mathf.Min(slotIdx, actualNumberOfSlots - 1));
             
         objectToPlace.transform.parent = slots[slotIdx].transform;
         objectToPlace.transform.localPosition = Vector3.zero;
     }
 
     public void clearSlot (int slotIdx) {
-        slotIdx = Mathf.Max(0, Mathf.Min(slotIdx, actualNumberOfSlots));
+        slotIdx = Mathf.Max(0, Mathf.Min(slotIdx, actualNumberOfSlots - 1));
 
         if (slots[slotIdx].transform.childCount == 0)
             return;

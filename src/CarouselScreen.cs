@@ -188,7 +188,7 @@ public class CarouselScreen:FriendsScreen
         barGrp.containingBox=bar_OFFSCREEN;
 
         barGrp.updatePalette(gameControllerFacade.hairPalette); //this should be overwritten according to the horse
-        if ( (gameControllerFacade.carouselMode == "Hair" )||(gameControllerFacade.carouselMode == "Body"))
+        if ( (gameControllerFacade.carouselMode == "Hair" )||(gameControllerFacade.carouselMode == "Body")||(gameControllerFacade.carouselMode == "Saddle"))
             showBar();
         dispatchEvent("Stable.CarouselStart"+gameControllerFacade.carouselMode);
 
@@ -203,9 +203,8 @@ public class CarouselScreen:FriendsScreen
             this.carouselItems.Add(carouselItem);
 
             GameObject gameObject = carouselItem.createGameObject();
-            // Integer division: with 18 items each step is 20 degrees, but with a count that does
-            // not divide 360 the angles drift short.
-            gameObject.transform.eulerAngles = new Vector3(0, i*(360/numberOfItems),0);
+            // With 18 items each step is 20 degrees.
+            gameObject.transform.eulerAngles = new Vector3(0, i*(360f/numberOfItems),0);
 
             carouselScript.placeObjectAt(gameObject, i);
 

@@ -260,7 +260,7 @@ public class FriendsGameSceneFacade:GameSceneFacade {
 			data.XmlResolver = null;
 			// Friend entries can arrive entity-escaped; these four are undone before parsing. Any
 			// other escaped entity is left as is.
-			string checkedStr = str.Replace("&amp;", "&").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"");
+			string checkedStr = str.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&amp;", "&");
 			string currentName = "no name";
 			AvatarItem avatar = (Facades<AvatarFacade>.Instance["Nina"]).getCopy();
 			bool loadSuccess = true;

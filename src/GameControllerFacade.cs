@@ -244,6 +244,7 @@ public class GameControllerFacade : TreeItem {
         }
         isTimeRunning = false;
         isGameRunning = false;
+        isGameEnding = true;
         dispatchEvent("Stable.foodTimeUpSound");
         dispatchEvent("Stable.foodTimeUp");
     }
@@ -641,8 +642,7 @@ public class GameControllerFacade : TreeItem {
 
     public GameItem_Horse Horse2 {
         get {
-            // Looks up "HorseRigged1", the same reference Horse1 uses.
-            if (horse2 == null) horse2 = (GameItem_Horse)(((TreeItem)Facades<FriendsGameSceneFacade>.Instance.getGameItemReference("HorseRigged1")).Value.GameItem);
+            if (horse2 == null) horse2 = (GameItem_Horse)(((TreeItem)Facades<FriendsGameSceneFacade>.Instance.getGameItemReference("HorseRigged2")).Value.GameItem);
             return horse2;
         }
     }

@@ -32,8 +32,7 @@ public class GameItem_Food : GameItem
 		if (delay > 0f)
 		{
 			delay-= Time.deltaTime;
-			// The item only appears once the delay runs out, so a zero delay from startDrop never
-			// shows it.
+			// The item only appears once the delay runs out; startDrop makes a zero delay one frame.
 			if (delay <= 0)
 			{
 				isShowing = true;
@@ -117,7 +116,7 @@ public class GameItem_Food : GameItem
 	{
 			isDropping = true;
 			velocity = 0f;
-			delay = d;
+			delay = Mathf.Max(d, Time.deltaTime);
 			startPos = p;
 	}
 	

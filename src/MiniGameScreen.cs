@@ -228,6 +228,7 @@ public class MiniGameScreen : FriendsScreen {
 
         
         // hasStartedGame gates hideScreen, so the screen cannot be hidden before this point.
+        oldMousePos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         isPlaying = true;
         hasStartedGame = true;
 		
@@ -244,7 +245,6 @@ public class MiniGameScreen : FriendsScreen {
 		
 		float progressThisFrame = 0.0f;
 		// Unlike the other screens, Y is not flipped here; only the size of the movement matters.
-		// oldMousePos is stale on the first frame, which can produce a large first step.
 		Vector2 mousePos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 		Vector2 mouseMovement = mousePos - oldMousePos;
 		oldMousePos = mousePos;
@@ -310,7 +310,7 @@ public class MiniGameScreen : FriendsScreen {
 		// Emission rate
 		float particleEmissionRate = Mathf.Min((fpsModifier/500), 0.01f);
 		
-		Vector2 mouseScreenPos = new Vector2();
+		Vector2 mouseScreenPos = mousePos;
 		
 		// Change Speed of mini game
 		if(gameMode == "fork") {
@@ -330,8 +330,6 @@ public class MiniGameScreen : FriendsScreen {
 		// Ray particlesw
 		if(gameEffect != null) {
 						
-			// mouseScreenPos is always (0,0), so the ray is cast from the screen's bottom-left
-			// corner.
 			Ray ray = GameItem_CameraManager.GetSelectedCamera().ScreenPointToRay(mouseScreenPos);
 			RaycastHit hit = new RaycastHit();
 			if( Physics.Raycast(ray, out hit) ) {

@@ -51,8 +51,8 @@ public class TransitionScreen : ScreenSuperclass
 			isEarlyFade = true;
 			break;
 		   case "setToBlack":
-			// Covers the screen at once with no tween.
-			fadeAlpha = 0f;
+			// Covers the screen at once with no tween, and keeps it covered.
+			fadeAlpha = targetAlpha = 0f;
 			fadeColour = new Color(0f, 0f, 0f);
 			break;
 		    case "fadeToBlack":

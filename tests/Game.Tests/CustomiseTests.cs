@@ -40,8 +40,27 @@ public class CustomiseTests {
         g.RunUntil(() => g.Shown("FreeStyleScreen"));
         int colour = g.Controller.HorseData.blanketColourID;
         Assert.NotEqual(g.Controller.HorseData.bodyColourID, colour);
-        Material blanket = g.Item<GameItem>("HorseRigged1").GetComponentsInChildren<Renderer>(true).First(r => r.name.Contains("Blanket")).materials[0];
-        Assert.Equal(g.Controller.horseBlanketPalette.getColor(colour), blanket.GetColor("_ClothingColor"));
+        // Both stable horses wear the choice.
+        foreach (string horse in new[] { "HorseRigged1", "HorseRigged2" }) {
+            Material blanket = g.Item<GameItem>(horse).GetComponentsInChildren<Renderer>(true).First(r => r.name.Contains("Blanket")).materials[0];
+            Assert.Equal(g.Controller.horseBlanketPalette.getColor(colour), blanket.GetColor("_ClothingColor"));
+        }
+    }
+
+    [Fact]
+    public void CarouselMovesEveryChildToTheNewRingAndClampsSlotIndices() {
+        Carousel carousel = new GameObject("Carousel").AddComponent<Carousel>();
+        carousel.changeNumberOfSlots(3);
+        GameObject first = new GameObject("first"), second = new GameObject("second"), last = new GameObject("last");
+        carousel.placeObjectAt(first, 0);
+        carousel.placeObjectAt(second, 0);
+        carousel.placeObjectAt(last, 3);
+        Assert.Same(carousel.slots[2].transform, last.transform.parent);
+        carousel.changeNumberOfSlots(3);
+        Assert.Equal(2, carousel.slots[0].transform.childCount);
+        Assert.Same(carousel.slots[0].transform, first.transform.parent);
+        carousel.clearSlot(3);
+        Assert.Equal(0, carousel.slots[2].transform.childCount);
     }
 
     [Fact]

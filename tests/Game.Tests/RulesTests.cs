@@ -51,6 +51,12 @@ public class RulesTests {
         }
         Assert.Equal(2, g.Controller.foodRound);
         Assert.False(g.Fired("Stable.foodFinished"));
+        // A drop with no delay shows on the next frame.
+        GameItem_Food food = g.Item<GameItem_Food>("food6");
+        food.hide();
+        food.startDrop(0f, new Vector3(0, 8, 0));
+        g.Frames(1);
+        Assert.True(food.isShowing);
     }
 
     [Fact]
@@ -66,6 +72,7 @@ public class RulesTests {
         Assert.Equal(1, g.Controller.playerCurrencyEarned);
         Assert.False(g.Controller.isGameRunning);
         g.RunUntil(() => g.Shown("InGameScreen"), 60);
+        g.RunUntil(() => g.Fired("Salon.showRaceSummaryScreen"), 70);
         Assert.Equal(1, Facades<PlayerDataFacade>.Instance.Score);
         Assert.Equal(0, g.Controller.gotchiStatus[1]);
         Assert.False(g.Fired("Stable.foodFinished"));
@@ -92,6 +99,7 @@ public class RulesTests {
         g.RunUntil(() => g.Shown("MiniGameScreen"));
         g.Frames(30);
         float start = Bar();
+        Assert.Equal(0f, start);
         for (int i = 0; i < 10; i++) {
             Runtime.SetMouse(400, i % 2 == 0 ? 100 : 500);
             g.Frames(1);
